@@ -3,7 +3,7 @@ using System.IO;
 
 namespace ACPLogAnalyzer
 {
-    class LogAnalyzer
+    class LogReader
     {
         string m_path;
         List<string> logFileText;
@@ -14,13 +14,13 @@ namespace ACPLogAnalyzer
             set { logFileText = value;}
         }
 
-        private LogAnalyzer()
+        private LogReader()
             : this("")
         {
         }
 
 
-        public LogAnalyzer(string path)
+        public LogReader(string path)
         {
             m_path = path;
         }
