@@ -950,15 +950,13 @@ namespace ACPLogAnalyzer {
                             listBoxReport.Items.Add("  Completed exposures: " + t.NumberOfExposures.ToString());
                         if ( Properties.Settings.Default.Show_Total_Guiding_Failures ) {
                             listBoxReport.Items.Add("  Guider failures: " + t.GuidingFailures.ToString());
-                            // Lists every guider failure in the whole log, not only those tied to
-                            // this target.
-                            foreach ( LogEvent le in lg.LogEvents ) {
+                            foreach ( LogEvent le in t.Events ) {
                                 if ( le.EventType == LogEventType.GuiderFail )
                                     listBoxReport.Items.Add( "     Failed at " + le.StartDate.Value.ToLongTimeString() );
                             }
                         }
                         if ( Properties.Settings.Default.Show_Total_Imaging_Time_Per_Target ) {
-                            tsTmp = TimeSpan.FromSeconds( lg.TotalImagingTime );
+                            tsTmp = TimeSpan.FromSeconds( t.TotalImagingTime );
                             listBoxReport.Items.Add("  Total imaging time on target: " +  tsTmp.Hours.ToString() + "h " + tsTmp.Minutes.ToString() + "m " +
                                 tsTmp.Seconds.ToString() + "s ");
                         }
@@ -1081,13 +1079,13 @@ namespace ACPLogAnalyzer {
                             if ( averagePointingErrorObjectOverall == 0 | averagePointingErrorObjectOverallCount == 0)
                                 listBoxReport.Items.Add("Average pointing error (object slew): N/A");
                             else
-                                listBoxReport.Items.Add("Average pointing error (object slew): " + Math.Round( averagePointingErrorObjectOverall / averagePointingErrorObjectOverallCount, 2).ToString() + " arcsecs");
+                                listBoxReport.Items.Add("Average pointing error (object slew): " + Math.Round( averagePointingErrorObjectOverall / averagePointingErrorObjectOverallCount, 2).ToString() + " arcmins");
                         }
                         if ( Properties.Settings.Default.Average_Pointing_Error_Center_Overall ) {
                             if ( averagePointingErrorCenterOverall == 0 | averagePointingErrorCenterOverallCount == 0)
                                 listBoxReport.Items.Add("Average pointing error (center slew): N/A");
                             else
-                                listBoxReport.Items.Add("Average pointing error (center slew): " + Math.Round( averagePointingErrorCenterOverall / averagePointingErrorCenterOverallCount, 2).ToString() + " arcsecs");
+                                listBoxReport.Items.Add("Average pointing error (center slew): " + Math.Round( averagePointingErrorCenterOverall / averagePointingErrorCenterOverallCount, 2).ToString() + " arcmins");
                         }
                         if ( Properties.Settings.Default.Average_Auto_Focus_Time_Overall) {
                             if ( averageAutoFocusTimeOverall == 0 || averageAutoFocusTimeOverallCount == 0 )
@@ -1192,13 +1190,13 @@ namespace ACPLogAnalyzer {
                             if ( averagePointingErrorCenterOverall == 0 | averagePointingErrorCenterOverallCount == 0 )
                                 listBoxReport.Items.Insert( 0, "Average pointing error (center slew): N/A" );
                             else
-                                listBoxReport.Items.Insert( 0, "Average pointing error (center slew): " + Math.Round( averagePointingErrorCenterOverall / averagePointingErrorCenterOverallCount, 2 ).ToString() + " arcsecs" );
+                                listBoxReport.Items.Insert( 0, "Average pointing error (center slew): " + Math.Round( averagePointingErrorCenterOverall / averagePointingErrorCenterOverallCount, 2 ).ToString() + " arcmins" );
                         }
                         if ( Properties.Settings.Default.Average_Pointing_Error_Slew_Overall ) {
                             if ( averagePointingErrorObjectOverall == 0 | averagePointingErrorObjectOverallCount == 0 )
                                 listBoxReport.Items.Insert(0, "Average pointing error (object slew): N/A" );
                             else
-                                listBoxReport.Items.Insert(0, "Average pointing error (object slew): " + Math.Round( averagePointingErrorObjectOverall / averagePointingErrorObjectOverallCount, 2 ).ToString() + " arcsecs" );
+                                listBoxReport.Items.Insert(0, "Average pointing error (object slew): " + Math.Round( averagePointingErrorObjectOverall / averagePointingErrorObjectOverallCount, 2 ).ToString() + " arcmins" );
                         }
                         if ( Properties.Settings.Default.Average_FWHM_Overall ) {
                             if ( averageFWHMOverall == 0 | averageFWHMOverallCount == 0 )

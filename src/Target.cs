@@ -28,6 +28,7 @@ namespace ACPLogAnalyzer {
         public int ScriptAborts { get; set; }
 
         public int NumberOfExposures { get { return ExposureSummaryList.Sum( s => s.Count ); } }
+        public double TotalImagingTime { get { return ExposureSummaryList.Sum( s => s.Count * s.Exposure.Duration ); } }
         public double AvgFWHM { get { return Math.Round( Average( LogEventType.FWHM ), 2 ); } }
         public double AvgPointingErrorObjectSlew { get { return Math.Round( Average( LogEventType.PointingErrorObjectSlew ), 2 ); } }
         public double AvgPointingErrorCenterSlew { get { return Math.Round( Average( LogEventType.PointingErrorCenterSlew ), 2 ); } }

@@ -98,6 +98,7 @@ namespace ACPLogAnalyzer.Tests {
             Assert.Equal( "M 51", m51.Name );
             Assert.Equal( "2 x 300 Red bin 1; 1 x 120 Green bin 2", Summaries( m51 ));
             Assert.Equal( 3, m51.NumberOfExposures );
+            Assert.Equal( 720, m51.TotalImagingTime );
             Assert.Equal( 2.67, m51.AvgFWHM );
             Assert.Equal( 1.5, m51.AvgPointingErrorObjectSlew );
             Assert.Equal( 0.2, m51.AvgPointingErrorCenterSlew );
@@ -113,6 +114,7 @@ namespace ACPLogAnalyzer.Tests {
             Target ngc = log.Targets[1];
             Assert.Equal( "NGC 4565", ngc.Name );
             Assert.Equal( "1 x 60  bin 1", Summaries( ngc ));
+            Assert.Equal( 60, ngc.TotalImagingTime );
             Assert.Equal( 3.4, ngc.AvgFWHM );
             Assert.Equal( 1, ngc.SuccessfulAutoFocus );
             Assert.Equal( 1, ngc.UnsuccessfulAutoFocus );
@@ -131,6 +133,7 @@ namespace ACPLogAnalyzer.Tests {
                 "FWHM 14 20:37:15 2.4 M 51; FWHM 14 20:42:20 2.6 M 51; PointingErrorCenterSlew 14 20:42:25 0.2 M 51; " +
                 "FilterChange 14 20:42:26 14 M 51; GuiderFail 14 20:43:00 1 M 51; FWHM 14 20:44:45 3 M 51; " +
                 "Slew 14 20:49:31 30 NGC 4565; FWHM 15 00:00:55 3.4 NGC 4565", Events( log ));
+            Assert.Equal( new[] { 1, 0 }, log.Targets.Select( t => t.Events.Count( le => le.EventType == LogEventType.GuiderFail )));
             Assert.All( log.LogEvents, le => Assert.Equal( log.Path, le.Path ));
             Assert.All( log.LogEvents, le => Assert.IsType<double>( le.Data ));
         }
