@@ -142,9 +142,10 @@ namespace ACPLogAnalyzer {
                     pointingStart = null;
                 }
                 if ( Has( text, "Start slew to" )) {
+                    bool toAutoFocus = Has( text, "Start slew to autofocus" );
                     centerSlew = afterReslew;
-                    slewStart = ( afterReslew || Has( text, "Start slew to autofocus" )) ? (DateTime?)null : date;
-                    if ( Has( text, "Start slew to autofocus" ))
+                    slewStart = ( afterReslew || toAutoFocus ) ? (DateTime?)null : date;
+                    if ( toAutoFocus )
                         autoFocusStart = date;
                 }
                 if ( Has( text, "(slew complete)" ) && slewStart != null ) {
