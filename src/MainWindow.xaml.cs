@@ -416,6 +416,7 @@ namespace ACPLogAnalyzer {
                 DoAnimations();
             }
             if ( Properties.Settings.Default.AlwaysCheckForUpdates ) {
+                m_appVersionChecker = new AppVersionChecker();
                 m_checkForUpdateOp = new CheckForUpdate( DoCheckForUpdate );
                 m_checkForUpdateOp.BeginInvoke( new AsyncCallback( CheckForUpdateComplete ), null );
             }
@@ -453,6 +454,7 @@ namespace ACPLogAnalyzer {
             if ( m_appVersionChecker != null )
                 return;
             m_forceUpdateReport = true;
+            m_appVersionChecker = new AppVersionChecker();
             m_checkForUpdateOp = new CheckForUpdate( DoCheckForUpdate );
             m_checkForUpdateOp.BeginInvoke( new AsyncCallback( CheckForUpdateComplete ), null );
         }
@@ -496,7 +498,6 @@ namespace ACPLogAnalyzer {
         }
 
         private void DoCheckForUpdate() {
-            m_appVersionChecker = new AppVersionChecker();
             m_appVersionChecker.CheckForUpdate();
         }
 
@@ -667,7 +668,7 @@ namespace ACPLogAnalyzer {
                 return;
 
             if ( string.IsNullOrEmpty( path )) {
-                foreach ( string logPath in listBoxLogs.Items ) {
+                foreach ( string logPath in this.Dispatcher.Invoke( new Func<string[]>( () => listBoxLogs.Items.Cast<string>().ToArray() ) ) ) {
                     if ( !m_parsingLogs )
                         return;
                     try {
@@ -1247,8 +1248,7 @@ namespace ACPLogAnalyzer {
 
         /// <summary>
         /// Reads and validates a file only to decide whether it may join the list. Any read or
-        /// validation error counts as "not an ACP log". It reuses the shared m_logReader field, so
-        /// it must not run at the same time as ReadLogAndParse.
+        /// validation error counts as "not an ACP log". It runs on the UI thread only.
         /// </summary>
         private bool CheckLogIsACPLog( string path ) {
             try {
@@ -1279,8 +1279,8 @@ namespace ACPLogAnalyzer {
         private Log ReadLogAndParse( string filename, bool bSilent ) {
             Log lg = null;
             try {
-                m_logReader = new LogReader( filename );
-                if ( !m_logReader.ReadLogFile() )
+                LogReader logReader = new LogReader( filename );
+                if ( !logReader.ReadLogFile() )
                     return null;
 
                 // Only a single-log report shows the raw text. Multi-log parsing passes bSilent as
@@ -1288,13 +1288,13 @@ namespace ACPLogAnalyzer {
                 if (!bSilent) {
                     this.Dispatcher.Invoke( DispatcherPriority.ApplicationIdle, new Action( () => {
                         listBoxLog.Items.Clear();
-                        foreach ( string item in m_logReader.LogFileText ) {
+                        foreach ( string item in logReader.LogFileText ) {
                             listBoxLog.Items.Add( item );
                         }
                     } ) );
                 }
 
-                lg = new Log( filename, m_logReader.LogFileText );
+                lg = new Log( filename, logReader.LogFileText );
                 if ( !lg.ParseLog() )
                     return lg;
             } catch { }
