@@ -958,7 +958,7 @@ namespace ACPLogAnalyzer {
                         }
                         if ( Properties.Settings.Default.Show_Total_Imaging_Time_Per_Target ) {
                             tsTmp = TimeSpan.FromSeconds( t.TotalImagingTime );
-                            listBoxReport.Items.Add("  Total imaging time on target: " +  tsTmp.Hours.ToString() + "h " + tsTmp.Minutes.ToString() + "m " +
+                            listBoxReport.Items.Add("  Total imaging time on target: " +  ((int)tsTmp.TotalHours).ToString() + "h " + tsTmp.Minutes.ToString() + "m " +
                                 tsTmp.Seconds.ToString() + "s ");
                         }
                     } ) );
