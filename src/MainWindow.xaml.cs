@@ -548,8 +548,7 @@ namespace ACPLogAnalyzer {
             shape2.Stroke = Brushes.Blue;
             shape2.Fill = Brushes.Blue;
             shape2.Points = points;
-            RotateTransform rtTrans = new RotateTransform( 90);
-            shape2.RenderTransform = rtTrans;
+            shape2.RenderTransform = new RotateTransform( 90);
             this.m_canvasGenerateReport.Children.Add( shape2 );
 
             TextBlock txtBlk1 = new TextBlock();
@@ -1185,7 +1184,7 @@ namespace ACPLogAnalyzer {
                             if ( averageAutoFocusTimeOverall == 0 || averageAutoFocusTimeOverallCount == 0 )
                                 listBoxReport.Items.Insert(0, "Average auto-focus time: N/A" );
                             else
-                                listBoxReport.Items.Insert( 0, "Average auto-focus time: " + Math.Round( (double) averageAutoFocusTimeOverall / averageAutoFocusTimeOverallCount, 0 ).ToString() + " secs" );
+                                listBoxReport.Items.Insert( 0, "Average auto-focus time: " + Math.Round( averageAutoFocusTimeOverall / averageAutoFocusTimeOverallCount, 0 ).ToString() + " secs" );
                         }
                         if ( Properties.Settings.Default.Average_Pointing_Error_Center_Overall ) {
                             if ( averagePointingErrorCenterOverall == 0 | averagePointingErrorCenterOverallCount == 0 )
@@ -1252,11 +1251,10 @@ namespace ACPLogAnalyzer {
         /// </summary>
         private bool CheckLogIsACPLog( string path ) {
             try {
-                Log lg = null;
                 m_logReader = new LogReader( path );
                 if ( !m_logReader.ReadLogFile() )
                     return false;
-                lg = new Log( path, m_logReader.LogFileText );
+                Log lg = new Log( path, m_logReader.LogFileText );
                 if ( lg.IsValidACPLog() )
                     return true;
             } catch { }
@@ -1319,10 +1317,9 @@ namespace ACPLogAnalyzer {
 
             try {
                 DirectoryInfo dir = new DirectoryInfo( path );
-                string ext = "*.log";
                 // GetFiles with "*.log" is a Windows pattern match, not a suffix test, so its
                 // results can differ from the EndsWith check used for dropped files.
-                foreach (FileInfo fi in dir.GetFiles(ext)) {
+                foreach (FileInfo fi in dir.GetFiles("*.log")) {
                     this.Dispatcher.Invoke(DispatcherPriority.ApplicationIdle, new Action(() => {
                         if (!IsInList(listBoxLogs.Items, fi.FullName)) {
                             if (CheckLogIsACPLog(fi.FullName)) {
