@@ -164,7 +164,7 @@ namespace ACPLogAnalyzer {
 
             // The counter is reset per search. Files in the list already are skipped, not counted.
             m_nonACPLogFileCount = 0;
-            m_readLogsOp = new ReadLogsInPath( ReadLogFile );
+            m_readLogsOp = new ReadLogsInPath( AddLogsInPath );
             // The search runs on a thread-pool thread. ReadLogsComplete is invoked there when it
             // ends and marshals back to the UI.
             m_readLogsOp.BeginInvoke( pathToUse, new AsyncCallback( ReadLogsComplete ), null );
@@ -608,27 +608,27 @@ namespace ACPLogAnalyzer {
             Canvas.SetTop( txtBlk7, 111 );
             this.m_canvasGenerateReport.Children.Add( txtBlk7 );
 
-            DoubleAnimation moveArrow = new DoubleAnimation();
-            moveArrow.From = 0;
-            moveArrow.To = 1;
-            moveArrow.Duration = new Duration( TimeSpan.FromSeconds( 1 ) );
-            moveArrow.AutoReverse = true;
-            moveArrow.RepeatBehavior = RepeatBehavior.Forever;
+            DoubleAnimation fadeArrow = new DoubleAnimation();
+            fadeArrow.From = 0;
+            fadeArrow.To = 1;
+            fadeArrow.Duration = new Duration( TimeSpan.FromSeconds( 1 ) );
+            fadeArrow.AutoReverse = true;
+            fadeArrow.RepeatBehavior = RepeatBehavior.Forever;
 
-            DoubleAnimation moveArrow2 = new DoubleAnimation();
-            moveArrow2.From = 0;
-            moveArrow2.To = 1;
-            moveArrow2.Duration = new Duration( TimeSpan.FromSeconds( 1 ) );
-            moveArrow2.AutoReverse = true;
-            moveArrow2.RepeatBehavior = RepeatBehavior.Forever;
+            DoubleAnimation fadeArrow2 = new DoubleAnimation();
+            fadeArrow2.From = 0;
+            fadeArrow2.To = 1;
+            fadeArrow2.Duration = new Duration( TimeSpan.FromSeconds( 1 ) );
+            fadeArrow2.AutoReverse = true;
+            fadeArrow2.RepeatBehavior = RepeatBehavior.Forever;
 
             m_storyboard = new Storyboard();
-            m_storyboard.Children.Add( moveArrow );
-            m_storyboard.Children.Add( moveArrow2 );
-            Storyboard.SetTargetName( moveArrow, shape.Name );
-            Storyboard.SetTargetName( moveArrow2, shape2.Name );
-            Storyboard.SetTargetProperty( moveArrow, new PropertyPath( UIElement.OpacityProperty ) );
-            Storyboard.SetTargetProperty( moveArrow2, new PropertyPath( UIElement.OpacityProperty ) );
+            m_storyboard.Children.Add( fadeArrow );
+            m_storyboard.Children.Add( fadeArrow2 );
+            Storyboard.SetTargetName( fadeArrow, shape.Name );
+            Storyboard.SetTargetName( fadeArrow2, shape2.Name );
+            Storyboard.SetTargetProperty( fadeArrow, new PropertyPath( UIElement.OpacityProperty ) );
+            Storyboard.SetTargetProperty( fadeArrow2, new PropertyPath( UIElement.OpacityProperty ) );
             m_storyboard.Begin( this );
             m_timer.IsEnabled = true;
         }
@@ -1305,7 +1305,7 @@ namespace ACPLogAnalyzer {
         /// are touched there. Clearing m_ReadingLogs through Stop ends the walk at the next file or
         /// folder.
         /// </summary>
-        private void ReadLogFile( string path ) {
+        private void AddLogsInPath( string path ) {
             if ( !m_ReadingLogs ) {
                 return;
             }
@@ -1338,7 +1338,7 @@ namespace ACPLogAnalyzer {
                     // Recursion has no depth limit. An exception such as access denied ends the
                     // search of that folder and of its remaining children, but the parent carries
                     // on.
-                    ReadLogFile(diChild.FullName);
+                    AddLogsInPath(diChild.FullName);
                 }
             } catch { }
         }
